@@ -1,0 +1,73 @@
+using System;
+using Operater.DTO.TopMessage;
+using CommonUtil;
+using CommonUtil.RabbitMQ;
+using AlibabaSDK.Domain;
+using TradeInterflow.Handle;
+
+namespace TradeInterflow
+{
+    class Program
+    {
+        static void Main(string[] args)
+        {
+            Console.Title = "订单互通工具";
+            MainMethod();
+            Console.ReadLine();
+        }
+
+        /// <summary>
+        /// 启动监听
+        /// </summary>
+        public static void HandleExecute(string message)
+        {
+            TradeMqMessage rabbitInitMmessage = JSONUtil.JsonToObject<TradeMqMessage>(message);
+            switch (rabbitInitMmessage.MsgType)
+            {
+                case "yz_trade":
+                    YzTradeHandle.HandleExecute(rabbitInitMmessage.MsgBody);
+                    break;
+                case "ali_trade":
+                    AliTradeHandle.HandleExecute(rabbitInitMmessage.MsgBody);
+                    break;
+                default:
+                    break;
+            }
+        }
+
+        static void MainMethod()
+        {
+            try
+            {
+                MQClientFullChannel channel = new MQClientFullChannel("trade_interflow");
+                channel.reConnectTime = Convert.ToInt32(8000);
+                channel.OnMessage += OnMessage;
+                channel.OnConnected += OnConnected;
+                channel.OnDisConnected += OnDisConnected;
+                channel.Connect();
+                Console.ReadLine();
+            }
+            catch
+            {
+
+            }
+        }
+
+
+        public static void OnMessage(MQClientFullChannel.EventMessageResultCluster result)
+        {
+            HandleExecute(result.Content);
+        }
+
+        public static void OnConnected(MQClientFullChannel.MQClientParam param)
+        {
+            Console.WriteLine(JSONUtil.ObjectToJson(param) + " --> 链接成功");
+        }
+
+        public static void OnDisConnected(MQClientFullChannel.MQClientParam param)
+        {
+            Console.WriteLine(JSONUtil.ObjectToJson(param) + " --> 链接关闭");
+        }
+
+    }
+}
