@@ -1,0 +1,8 @@
+using Operater.DbModel;
+
+namespace Operater.DAL
+{
+    public class YzOrderinfoDAL : BaseDAL<YzOrderinfo>
+    {
+    }
+}

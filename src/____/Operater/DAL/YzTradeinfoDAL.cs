@@ -1,0 +1,8 @@
+using Operater.DbModel;
+
+namespace Operater.DAL
+{
+    public class YzTradeinfoDAL : BaseDAL<YzTradeinfo>
+    {
+    }
+}

@@ -1,0 +1,166 @@
+-- db_main: one table a DbModel class, one column a property
+CREATE TABLE IF NOT EXISTS `MessageNotify` (
+  `Id` VARCHAR(64) NOT NULL PRIMARY KEY,
+  `Msg` TEXT,
+  `Mark` VARCHAR(255),
+  `MsgChannel` VARCHAR(255),
+  `IsSolve` INT,
+  `CreateTime` DATETIME
+);
+
+CREATE TABLE IF NOT EXISTS `Appset` (
+  `Id` INT NOT NULL PRIMARY KEY,
+  `AlibabaToken` VARCHAR(255),
+  `YzToken` VARCHAR(255)
+);
+
+CREATE TABLE IF NOT EXISTS `TradeRelation` (
+  `AliTid` VARCHAR(64) NOT NULL PRIMARY KEY,
+  `YzTid` VARCHAR(255),
+  `CreateStatus` INT
+);
+
+CREATE TABLE IF NOT EXISTS `OrderRelation` (
+  `AliTid` VARCHAR(255),
+  `AliSpecid` VARCHAR(255),
+  `AlisOid` VARCHAR(255),
+  `YzOid` VARCHAR(255)
+);
+
+CREATE TABLE IF NOT EXISTS `AliTradeinfo` (
+  `Tid` VARCHAR(64) NOT NULL PRIMARY KEY,
+  `PayTime` DATETIME,
+  `AllDeliveredTime` DATETIME,
+  `Discount` DECIMAL(18,2),
+  `AlipayTradeId` VARCHAR(255),
+  `SumProductPayment` DECIMAL(18,2),
+  `BuyerFeedback` TEXT,
+  `BuyerLoginId` VARCHAR(255),
+  `ModifyTime` DATETIME,
+  `CloseReason` VARCHAR(255),
+  `SellerAlipayId` VARCHAR(255),
+  `CompleteTime` DATETIME,
+  `SellerLoginid` VARCHAR(255),
+  `BuyerId` VARCHAR(255),
+  `CloseOperateType` VARCHAR(255),
+  `TotalAmount` DECIMAL(18,2),
+  `SellerId` VARCHAR(255),
+  `ShippingFee` DECIMAL(18,2),
+  `BuyerUserid` VARCHAR(255),
+  `BuyerMemo` TEXT,
+  `Refund` DECIMAL(18,2),
+  `TradeStatus` VARCHAR(255),
+  `RefundPayment` DECIMAL(18,2),
+  `CouponFee` DECIMAL(18,2),
+  `RefundStatus` VARCHAR(255),
+  `Remark` TEXT,
+  `CloseRemark` TEXT,
+  `ReceivingTime` DATETIME,
+  `SellerUserid` VARCHAR(255),
+  `CreateTime` DATETIME,
+  `RefundId` VARCHAR(255),
+  `Province` VARCHAR(255),
+  `City` VARCHAR(255),
+  `Area` VARCHAR(255),
+  `Address` TEXT,
+  `Mobile` VARCHAR(255),
+  `Town` VARCHAR(255)
+);
+
+CREATE TABLE IF NOT EXISTS `AliOrderinfo` (
+  `Oid` VARCHAR(64) NOT NULL PRIMARY KEY,
+  `Tid` VARCHAR(255),
+  `ItemAmount` DECIMAL(18,2),
+  `Name` VARCHAR(255),
+  `Price` DECIMAL(18,2),
+  `ProductId` VARCHAR(255),
+  `ProductImgUrl` TEXT,
+  `ProductSnapshotUrl` TEXT,
+  `Quantity` DECIMAL(18,2),
+  `Refund` DECIMAL(18,2),
+  `SkuId` VARCHAR(255),
+  `OrderStatus` VARCHAR(255),
+  `Unit` VARCHAR(255),
+  `Weight` DECIMAL(18,2),
+  `WeightUnit` VARCHAR(255),
+  `EntryDiscount` DECIMAL(18,2),
+  `SpecId` VARCHAR(255),
+  `StatusStr` VARCHAR(255),
+  `RefundStatus` VARCHAR(255),
+  `CloseReason` VARCHAR(255),
+  `LogisticsStatus` INT,
+  `GmtCreate` DATETIME,
+  `GmtModified` DATETIME,
+  `GmtCompleted` DATETIME,
+  `RefundId` VARCHAR(255),
+  `RefundIdForas` VARCHAR(255),
+  `Skuinfos` TEXT
+);
+
+CREATE TABLE IF NOT EXISTS `YzTradeinfo` (
+  `Tid` VARCHAR(64) NOT NULL PRIMARY KEY,
+  `CreateTime` DATETIME,
+  `YzOpenId` VARCHAR(255),
+  `OuterUserId` VARCHAR(255),
+  `PayTime` DATETIME,
+  `CloseType` INT,
+  `ConfirmTime` DATETIME,
+  `ConsignTime` DATETIME,
+  `ExpiredTime` DATETIME,
+  `ExpressType` INT,
+  `PayType` INT,
+  `RefundState` INT,
+  `Status` VARCHAR(255),
+  `StatusStr` VARCHAR(255),
+  `SuccessTime` DATETIME,
+  `Type` INT,
+  `UpdateTime` DATETIME,
+  `BuyerMessage` TEXT,
+  `TradeMemo` TEXT,
+  `Star` INT,
+  `BuyerPhone` VARCHAR(255),
+  `FansNickname` VARCHAR(255),
+  `FansId` VARCHAR(255),
+  `DeliveryAddress` TEXT,
+  `DeliveryCity` VARCHAR(255),
+  `DeliveryDistrict` VARCHAR(255),
+  `DeliveryPostalCode` VARCHAR(255),
+  `DeliveryProvince` VARCHAR(255),
+  `ReceiverName` VARCHAR(255),
+  `ReceiverTel` VARCHAR(255),
+  `PayTypeStr` VARCHAR(255),
+  `Payment` DECIMAL(18,2),
+  `RealPay` DECIMAL(18,2),
+  `PostFee` DECIMAL(18,2),
+  `TotalFee` DECIMAL(18,2),
+  `AdjustFee` DECIMAL(18,2)
+);
+
+CREATE TABLE IF NOT EXISTS `YzOrderinfo` (
+  `Oid` VARCHAR(64) NOT NULL PRIMARY KEY,
+  `Tid` VARCHAR(255),
+  `AliOid` VARCHAR(255),
+  `ItemId` VARCHAR(255),
+  `IsPreSale` VARCHAR(255),
+  `Price` DECIMAL(18,2),
+  `Title` VARCHAR(255),
+  `SkuNo` VARCHAR(255),
+  `ItemNo` VARCHAR(255),
+  `TariffRule` VARCHAR(255),
+  `Payment` DECIMAL(18,2),
+  `FenxiaoDiscountPrice` DECIMAL(18,2),
+  `ItemProps` TEXT,
+  `IsPresent` INT,
+  `ItemType` INT,
+  `OuterItemId` VARCHAR(255),
+  `OuterSkuId` VARCHAR(255),
+  `TotalFee` DECIMAL(18,2),
+  `SkuId` VARCHAR(255),
+  `Num` INT,
+  `PicPath` TEXT,
+  `GoodsUrl` TEXT,
+  `DiscountPrice` DECIMAL(18,2),
+  `PointsPrice` INT,
+  `SkuPropertiesName` TEXT,
+  `Alias` VARCHAR(255)
+);
