@@ -1,0 +1,15 @@
+using System;
+
+namespace Operater.DTO.TopMessage
+{
+    public class TradeStatusUpMsg
+    {
+        public DateTime update_time { get; set; }
+    }
+
+    public class TradeColseMsg : TradeStatusUpMsg
+    {
+        public string tid { get; set; }
+        public int close_type { get; set; }
+    }
+}
