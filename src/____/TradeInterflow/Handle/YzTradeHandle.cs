@@ -55,7 +55,7 @@ namespace TradeInterflow.Handle
                     case "trade_TradeSellerShip":
                         Console.WriteLine("【有赞】卖家发货");
                         var bx = JSONUtil.JsonToObject<TradeStatusUpMsg>(msgb);
-                        TradeStatusUp(msg.id, "WAIT_SELLER_SEND_GOODS", "等待卖家发货", bx.update_time);
+                        TradeStatusUp(msg.id, "WAIT_BUYER_CONFIRM_GOODS", "等待买家确认收货", bx.update_time);
                         break;
                     //交易成功
                     case "trade_TradeSuccess":
