@@ -3,9 +3,9 @@
 # plugin, makes the db_main database and its user, and loads the schema. Run as root; safe to run again.
 set -e
 cd "$(dirname "$0")"
-if ! command -v mariadbd >/dev/null || ! command -v rabbitmq-server >/dev/null || ! command -v curl >/dev/null; then
+if ! dpkg -s mariadb-server rabbitmq-server >/dev/null 2>&1; then
     apt-get update
-    DEBIAN_FRONTEND=noninteractive apt-get install -y mariadb-server rabbitmq-server curl
+    DEBIAN_FRONTEND=noninteractive apt-get install -y mariadb-server rabbitmq-server
 fi
 rabbitmq-plugins enable --offline rabbitmq_management
 service mariadb start
