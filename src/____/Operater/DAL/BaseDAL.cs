@@ -18,15 +18,16 @@ namespace Operater.DAL
         private static readonly string _table = "`" + typeof(T).Name + "`";
         private static readonly PropertyInfo[] _props = typeof(T).GetProperties();
         private static readonly string _key = "`" + _props.FirstOrDefault(p => p.IsDefined(typeof(KeyAttribute)))?.Name + "`";
+        private static readonly string _insertSql = "INSERT INTO " + _table + " (" + string.Join(", ", _props.Select(p => "`" + p.Name + "`")) + ") VALUES (" + string.Join(", ", _props.Select(p => "@" + p.Name)) + ")";
 
         public int Insert(T entity)
         {
-            return db.Execute(InsertSql(), entity);
+            return db.Execute(_insertSql, entity);
         }
 
         public int InsertRange(List<T> entities)
         {
-            return db.Execute(InsertSql(), entities);
+            return db.Execute(_insertSql, entities);
         }
 
         /// <summary>
@@ -39,7 +40,7 @@ namespace Operater.DAL
             {
                 param.Add(m.Name, typeof(T).GetProperty(m.Name).GetValue(entity));
                 return "`" + m.Name + "` = @" + m.Name;
-            });
+            }).ToList();
             return db.Execute("UPDATE " + _table + " SET " + string.Join(", ", sets) + " WHERE " + WhereSql(where.Body, param), param);
         }
 
@@ -73,11 +74,6 @@ namespace Operater.DAL
         public void UseTran(Action action)
         {
             db.UseTran(action);
-        }
-
-        private static string InsertSql()
-        {
-            return "INSERT INTO " + _table + " (" + string.Join(", ", _props.Select(p => "`" + p.Name + "`")) + ") VALUES (" + string.Join(", ", _props.Select(p => "@" + p.Name)) + ")";
         }
 
         /// <summary>
