@@ -97,5 +97,17 @@ namespace TradeInterflow.Tests
             if (aliOrderKnown) Assert.Contains("\"status\": \"cancel\"", File.ReadAllText(StubFile("1688", "9001")));
             Assert.Contains("\"status\":\"waitbuyerpay\"", File.ReadAllText(StubFile("1688", "9002")));
         }
+
+        [Fact]
+        public void TradeCloseThatFailsIsLogged()
+        {
+            string log = Path.Combine(AppContext.BaseDirectory, "Log", "有赞订单处理error.log");
+            if (File.Exists(log)) File.Delete(log);
+            WriteYzTrade("E001");
+
+            HandleYz("E001", "trade_TradeClose", "{\"tid\":\"E001\",\"update_time\":\"\",\"close_type\":1}");
+
+            Assert.Contains("有赞交易关闭错误：{\"tid\":\"E001\"", File.ReadAllText(log));
+        }
     }
 }

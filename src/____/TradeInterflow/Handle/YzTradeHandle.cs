@@ -125,7 +125,7 @@ namespace TradeInterflow.Handle
                                 Mark = x.tid
                             };
                             CommonHandle.RecorderMessage(mr);
-                            return;
+                            continue;
                         }
                         var mr1 = new MessageNotify
                         {
@@ -138,9 +138,9 @@ namespace TradeInterflow.Handle
 
 
             }
-            catch (Exception)
+            catch (Exception e)
             {
-
+                LogUtil.Info("有赞交易关闭错误：" + message + "--" + e.ToString(), _logName);
             }
         }
 
