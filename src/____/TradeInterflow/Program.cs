@@ -47,9 +47,10 @@ namespace TradeInterflow
                 channel.Connect();
                 Console.ReadLine();
             }
-            catch
+            catch (Exception ex)
             {
-
+                LogUtil.Info("启动监听错误：" + ex.ToString(), "订单互通工具");
+                Console.WriteLine("启动监听错误：" + ex.ToString());
             }
         }
 
