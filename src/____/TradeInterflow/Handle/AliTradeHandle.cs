@@ -161,9 +161,12 @@ namespace TradeInterflow.Handle
                 CommonHandle.RecorderMessage(note);
 
                 //数据库执行
-                new AliTradeinfoDAL().Delete(priceModifyMsg.orderId);
-                new AliOrderinfoDAL().Delete(t => t.Tid == priceModifyMsg.orderId);
-                TrdeInfoHandle(priceModifyMsg.orderId);
+                new AliTradeinfoDAL().UseTran(() =>
+                {
+                    new AliTradeinfoDAL().Delete(priceModifyMsg.orderId);
+                    new AliOrderinfoDAL().Delete(t => t.Tid == priceModifyMsg.orderId);
+                    if (!TrdeInfoHandle(priceModifyMsg.orderId)) { throw new Exception("1688订单" + priceModifyMsg.orderId + "重新获取失败"); }
+                });
             }
             catch (Exception ex)
             {
@@ -304,6 +307,7 @@ namespace TradeInterflow.Handle
                             AlisOid = ord.Oid
                         };
                         List<OrderRelation> orderRe = new OrderRelationDAL().ListGet(t => t.AliTid == ord.Tid && t.AliSpecid == ord.SpecId);
+                        if (orderRe.Count == 0) { continue; }
                         new OrderRelationDAL().Update(rela, i => new { i.AlisOid }, t => t.AliTid == ord.Tid && t.AliSpecid == ord.SpecId);
 
                         YzOrderinfo yzOrder = new YzOrderinfo()
