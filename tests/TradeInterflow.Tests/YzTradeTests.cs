@@ -103,7 +103,6 @@ namespace TradeInterflow.Tests
         {
             string log = Path.Combine(AppContext.BaseDirectory, "Log", "有赞订单处理error.log");
             if (File.Exists(log)) File.Delete(log);
-            WriteYzTrade("E001");
 
             HandleYz("E001", "trade_TradeClose", "{\"tid\":\"E001\",\"update_time\":\"\",\"close_type\":1}");
 
