@@ -14,6 +14,6 @@ rabbitmqctl await_startup
 mysql -e "CREATE DATABASE IF NOT EXISTS db_main;
     CREATE USER IF NOT EXISTS 'trade_interflow'@'%' IDENTIFIED BY 'trade_interflow';
     GRANT ALL ON db_main.* TO 'trade_interflow'@'%';"
-mysql db_main < src/____/Operater/DbModel/schema.sql
+mysql db_main < src/Operater/DbModel/schema.sql
 # the open platforms' tokens; the stand-ins in stubs/ take any that is not empty
 mysql db_main -e "INSERT IGNORE INTO Appset (Id, AlibabaToken, YzToken) VALUES (1, 'local', 'local')"
