@@ -21,14 +21,14 @@ namespace TradeInterflow
         /// </summary>
         public static void HandleExecute(string message)
         {
-            TradeMqMessage rabbitInitMmessage = JSONUtil.JsonToObject<TradeMqMessage>(message);
-            switch (rabbitInitMmessage.MsgType)
+            TradeMqMessage tradeMessage = JSONUtil.JsonToObject<TradeMqMessage>(message);
+            switch (tradeMessage.MsgType)
             {
                 case "yz_trade":
-                    YzTradeHandle.HandleExecute(rabbitInitMmessage.MsgBody);
+                    YzTradeHandle.HandleExecute(tradeMessage.MsgBody);
                     break;
                 case "ali_trade":
-                    AliTradeHandle.HandleExecute(rabbitInitMmessage.MsgBody);
+                    AliTradeHandle.HandleExecute(tradeMessage.MsgBody);
                     break;
                 default:
                     break;
@@ -40,7 +40,7 @@ namespace TradeInterflow
             try
             {
                 MQClientFullChannel channel = new MQClientFullChannel("trade_interflow");
-                channel.reConnectTime = Convert.ToInt32(8000);
+                channel.reConnectTime = 8000;
                 channel.OnMessage += OnMessage;
                 channel.OnConnected += OnConnected;
                 channel.OnDisConnected += OnDisConnected;
