@@ -36,7 +36,7 @@ namespace TradeInterflow.Handle
             try
             {
                 var msg = JSONUtil.JsonToObject<YouZanMsgModel>(message);
-                var msgb = ExtendUtil.ToUrlDecode(msg.msg, (Encoding)null);
+                var msgb = ExtendUtil.ToUrlDecode(msg.msg, null);
 
                 switch (msg.type)
                 {
@@ -48,29 +48,29 @@ namespace TradeInterflow.Handle
                     //买家付款即商家待发货
                     case "trade_TradeBuyerPay":
                         Console.WriteLine("【有赞】买家付款(即商家待发货)");
-                        var tx = JSONUtil.JsonToObject<TradeDetailResult>(msgb);
-                        TradeStatusUp(msg.id, "WAIT_SELLER_SEND_GOODS", "等待卖家发货", tx.full_order_info.order_info.update_time);
+                        var payTrade = JSONUtil.JsonToObject<TradeDetailResult>(msgb);
+                        TradeStatusUp(msg.id, "WAIT_SELLER_SEND_GOODS", "等待卖家发货", payTrade.full_order_info.order_info.update_time);
                         break;
                     //卖家发货
                     case "trade_TradeSellerShip":
                         Console.WriteLine("【有赞】卖家发货");
-                        var bx = JSONUtil.JsonToObject<TradeStatusUpMsg>(msgb);
-                        TradeStatusUp(msg.id, "WAIT_BUYER_CONFIRM_GOODS", "等待买家确认收货", bx.update_time);
+                        var shipMsg = JSONUtil.JsonToObject<TradeStatusUpMsg>(msgb);
+                        TradeStatusUp(msg.id, "WAIT_BUYER_CONFIRM_GOODS", "等待买家确认收货", shipMsg.update_time);
                         break;
                     //交易成功
                     case "trade_TradeSuccess":
                         Console.WriteLine("【有赞】交易成功");
-                        var cx = JSONUtil.JsonToObject<TradeStatusUpMsg>(msgb);
-                        TradeStatusUp(msg.id, "TRADE_SUCCESS", "交易成功", cx.update_time);
+                        var successMsg = JSONUtil.JsonToObject<TradeStatusUpMsg>(msgb);
+                        TradeStatusUp(msg.id, "TRADE_SUCCESS", "交易成功", successMsg.update_time);
                         break;
                     //交易关闭
                     case "trade_TradeClose":
                         Console.WriteLine("【有赞】交易关闭");
-                        TradeColse(msgb);
+                        TradeClose(msgb);
                         break;
                     default:
                         break;
-                };
+                }
             }
             catch (Exception e)
             {
@@ -82,26 +82,26 @@ namespace TradeInterflow.Handle
         /// 有赞交易关闭
         /// </summary>
         /// <param name="message"></param>
-        private static void TradeColse(string message)
+        private static void TradeClose(string message)
         {
             try
             {
-                var x = JSONUtil.JsonToObject<TradeColseMsg>(message);
-                var falg = TradeUpdate(x.tid);
-                if (falg)
+                var closeMsg = JSONUtil.JsonToObject<TradeColseMsg>(message);
+                var flag = TradeUpdate(closeMsg.tid);
+                if (flag)
                 {
                     var us = new YzTradeinfo()
                     {
                         Status = "TRADE_CLOSED",
                         StatusStr = "交易关闭",
-                        UpdateTime = x.update_time,
-                        CloseType = x.close_type
+                        UpdateTime = closeMsg.update_time,
+                        CloseType = closeMsg.close_type
                     };
-                    new YzTradeinfoDAL().Update(us, i => new { i.Status, i.StatusStr, i.UpdateTime, i.CloseType }, t => t.Tid == x.tid);
+                    new YzTradeinfoDAL().Update(us, i => new { i.Status, i.StatusStr, i.UpdateTime, i.CloseType }, t => t.Tid == closeMsg.tid);
                     //若订单被拍下且下单成功，此时则取消1688上的订单；
 
                     //1.由tid查询是否被取消且1688订单存在
-                    var tradeRelations = new TradeRelationDAL().ListGet(t => t.YzTid == x.tid && t.CreateStatus != 0);
+                    var tradeRelations = new TradeRelationDAL().ListGet(t => t.YzTid == closeMsg.tid && t.CreateStatus != 0);
 
                     if (ExtendUtil.IsNull(tradeRelations) || tradeRelations.Count == 0)
                     {
@@ -121,16 +121,16 @@ namespace TradeInterflow.Handle
                         {
                             var mr = new MessageNotify
                             {
-                                Msg = "有赞订单[" + x.tid + "]交易取消，取消1688订单[" + item.AliTid + "]失败:" + (ExtendUtil.IsNull(aliRe) ? "null" : aliRe.ErrorMsg),
-                                Mark = x.tid
+                                Msg = "有赞订单[" + closeMsg.tid + "]交易取消，取消1688订单[" + item.AliTid + "]失败:" + (ExtendUtil.IsNull(aliRe) ? "null" : aliRe.ErrorMsg),
+                                Mark = closeMsg.tid
                             };
                             CommonHandle.RecorderMessage(mr);
                             continue;
                         }
                         var mr1 = new MessageNotify
                         {
-                            Msg = "有赞订单[" + x.tid + "]交易取消，取消1688订单[" + item.AliTid + "]成功！",
-                            Mark = x.tid
+                            Msg = "有赞订单[" + closeMsg.tid + "]交易取消，取消1688订单[" + item.AliTid + "]成功！",
+                            Mark = closeMsg.tid
                         };
                         CommonHandle.RecorderMessage(mr1);
                     }
@@ -153,8 +153,8 @@ namespace TradeInterflow.Handle
         /// <param name="upDateTime"></param>
         public static void TradeStatusUp(string tid, string status, string statusStr, DateTime upDateTime)
         {
-            var falg = TradeUpdate(tid);
-            if (falg)
+            var flag = TradeUpdate(tid);
+            if (flag)
             {
                 var us = new YzTradeinfo()
                 {
@@ -180,8 +180,8 @@ namespace TradeInterflow.Handle
         /// <returns></returns>
         private static bool TradeUpdate(string tid)
         {
-            var exit = new YzTradeinfoDAL().IsExist(t => t.Tid == tid);
-            if (exit)
+            var exist = new YzTradeinfoDAL().IsExist(t => t.Tid == tid);
+            if (exist)
             {
                 return true;
             }
