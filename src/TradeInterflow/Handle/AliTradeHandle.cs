@@ -44,7 +44,7 @@ namespace TradeInterflow.Handle
                         break;
                     case "ORDER_BUYER_VIEW_ORDER_SELLER_CLOSE":
                         Console.WriteLine("1688卖家关闭订单（买家视角）");
-                        OrderSaleCnacle(aliMessage.data.ToString());
+                        OrderSaleCancel(aliMessage.data.ToString());
                         break;
                     case "ORDER_BUYER_VIEW_ORDER_PRICE_MODIFY":
                         Console.WriteLine("1688修改订单价格（买家视角)");
@@ -69,7 +69,7 @@ namespace TradeInterflow.Handle
             }
             catch (Exception ex)
             {
-                LogUtil.Info("主线程错误：" + ex.ToString(), AliTradeHandle._logName);
+                LogUtil.Info("主线程错误：" + ex.ToString(), _logName);
                 Console.WriteLine("主线程错误：" + ex.ToString());
             }
         }
@@ -109,19 +109,19 @@ namespace TradeInterflow.Handle
         {
             try
             {
-                AddressModifyMsg ModifyMsg = JSONUtil.JsonToObject<AddressModifyMsg>(message);
-                string ytid = GetYzTid(ModifyMsg.orderId);
+                AddressModifyMsg modifyMsg = JSONUtil.JsonToObject<AddressModifyMsg>(message);
+                string ytid = GetYzTid(modifyMsg.orderId);
 
                 MessageNotify note = new MessageNotify()
                 {
-                    Msg = "1688商家修改订单地址-1688订单" + ModifyMsg.orderId + "，对应有赞订单:" + ytid,
-                    Mark = ModifyMsg.orderId,
+                    Msg = "1688商家修改订单地址-1688订单" + modifyMsg.orderId + "，对应有赞订单:" + ytid,
+                    Mark = modifyMsg.orderId,
                     MsgChannel = "1688"
                 };
                 CommonHandle.RecorderMessage(note);
 
                 //订单查询
-                AlibabaTradeDetailDomain tradeDetail = GetAliTradeDetail(ModifyMsg.orderId);
+                AlibabaTradeDetailDomain tradeDetail = GetAliTradeDetail(modifyMsg.orderId);
                 if (ExtendUtil.IsNull(tradeDetail)) { return; }
                 AliTradeinfo aliTrade = new AliTradeinfo()
                 {
@@ -133,7 +133,7 @@ namespace TradeInterflow.Handle
                     Town = tradeDetail.nativeLogistics.town,
 
                 };
-                new AliTradeinfoDAL().Update(aliTrade, i => new { i.Province, i.City, i.Area, i.Address, i.Mobile, i.Town }, t => t.Tid == ModifyMsg.orderId);
+                new AliTradeinfoDAL().Update(aliTrade, i => new { i.Province, i.City, i.Area, i.Address, i.Mobile, i.Town }, t => t.Tid == modifyMsg.orderId);
             }
             catch (Exception ex)
             {
@@ -165,7 +165,7 @@ namespace TradeInterflow.Handle
                 {
                     new AliTradeinfoDAL().Delete(priceModifyMsg.orderId);
                     new AliOrderinfoDAL().Delete(t => t.Tid == priceModifyMsg.orderId);
-                    if (!TrdeInfoHandle(priceModifyMsg.orderId)) { throw new Exception("1688订单" + priceModifyMsg.orderId + "重新获取失败"); }
+                    if (!TradeInfoHandle(priceModifyMsg.orderId)) { throw new Exception("1688订单" + priceModifyMsg.orderId + "重新获取失败"); }
                 });
             }
             catch (Exception ex)
@@ -179,7 +179,7 @@ namespace TradeInterflow.Handle
         /// 卖家订单关闭订单
         /// </summary>
         /// <param name="message"></param>
-        private static void OrderSaleCnacle(string message)
+        private static void OrderSaleCancel(string message)
         {
             try
             {
@@ -211,7 +211,7 @@ namespace TradeInterflow.Handle
         {
             try
             {
-                if (TrdeInfoHandle(orderId))
+                if (TradeInfoHandle(orderId))
                 {
                     AliTradeinfo tradeInfo = new AliTradeinfo()
                     {
@@ -262,8 +262,8 @@ namespace TradeInterflow.Handle
         {
             try
             {
-                OrderPayMsg orderQuire = JSONUtil.JsonToObject<OrderPayMsg>(message);
-                ChangeTradeStatus(orderQuire.orderId, orderQuire.currentStatus, "等待卖家发货");
+                OrderPayMsg orderPay = JSONUtil.JsonToObject<OrderPayMsg>(message);
+                ChangeTradeStatus(orderPay.orderId, orderPay.currentStatus, "等待卖家发货");
             }
             catch (Exception ex)
             {
@@ -296,7 +296,7 @@ namespace TradeInterflow.Handle
             try
             {
                 AliTradeCreateMsg aliTradeCreateMsg = JSONUtil.JsonToObject<AliTradeCreateMsg>(msg);
-                if (TrdeInfoHandle(aliTradeCreateMsg.orderId.ToString()))
+                if (TradeInfoHandle(aliTradeCreateMsg.orderId.ToString()))
                 {
                     List<AliOrderinfo> aliOrderinfo = new AliOrderinfoDAL().ListGet(t => t.Tid == aliTradeCreateMsg.orderId.ToString());
                     if (ExtendUtil.IsNull(aliOrderinfo) || aliOrderinfo.Count == 0) { return; }
@@ -332,7 +332,7 @@ namespace TradeInterflow.Handle
         /// </summary>
         /// <param name="tid"></param>
         /// <returns>返回true则是需要处理，false则是不需要处理</returns>
-        private static bool TrdeInfoHandle(string tid)
+        private static bool TradeInfoHandle(string tid)
         {
             try
             {
@@ -352,7 +352,7 @@ namespace TradeInterflow.Handle
                     Tid = tradeDetail.baseInfo.id.ToString(),
                     PayTime = TimeSpanChange(tradeDetail.baseInfo.payTime),
                     AllDeliveredTime = TimeSpanChange(tradeDetail.baseInfo.allDeliveredTime),
-                    Discount = (decimal?)(tradeDetail.baseInfo.discount / 100m),
+                    Discount = tradeDetail.baseInfo.discount / 100m,
                     AlipayTradeId = tradeDetail.baseInfo.alipayTradeId,
                     SumProductPayment = tradeDetail.baseInfo.sumProductPayment,
                     BuyerFeedback = tradeDetail.baseInfo.buyerFeedback,
@@ -408,7 +408,7 @@ namespace TradeInterflow.Handle
                         Unit = item.unit,
                         Weight = item.weight,
                         WeightUnit = item.weight_unit,
-                        EntryDiscount = (decimal?)(item.entryDiscount / 100m),
+                        EntryDiscount = item.entryDiscount / 100m,
                         SpecId = item.specId,
                         StatusStr = item.statusStr,
                         RefundStatus = item.refundStatus,
@@ -455,12 +455,12 @@ namespace TradeInterflow.Handle
         {
             try
             {
-                AlibabaTradeDeatilGetRequest aliTradeDeatil = new AlibabaTradeDeatilGetRequest
+                AlibabaTradeDeatilGetRequest aliTradeDetail = new AlibabaTradeDeatilGetRequest
                 {
                     orderId = tid,
                     webSite = "1688"
                 };
-                var alitradeRes = AliabaClient.Execute(aliTradeDeatil, CommonHandle.GetAliToken());
+                var alitradeRes = AliabaClient.Execute(aliTradeDetail, CommonHandle.GetAliToken());
                 if (ExtendUtil.IsNull(alitradeRes) || !alitradeRes.Success || ExtendUtil.IsNull(alitradeRes.result))
                 {
                     LogUtil.Info("接口获取1688订单详情error：" + (ExtendUtil.IsNull(alitradeRes) ? "null" : alitradeRes.ErrorMsg), _logName);
@@ -484,7 +484,7 @@ namespace TradeInterflow.Handle
         private static DateTime? TimeSpanChange(string timset)
         {
             if (ExtendUtil.IsNullOrEmpty(timset)) { return null; }
-            var     toDate = "yyyyMMddHHmmssfffzzz";
+            var toDate = "yyyyMMddHHmmssfffzzz";
             return DateTime.ParseExact(timset, toDate, System.Globalization.CultureInfo.InvariantCulture,
                      System.Globalization.DateTimeStyles.None);
         }
