@@ -36,7 +36,7 @@ namespace TradeInterflow.Handle
             try
             {
                 var msg = JSONUtil.JsonToObject<YouZanMsgModel>(message);
-                var msgb = ExtendUtil.ToUrlDecode(msg.msg, null);
+                var msgBody = ExtendUtil.ToUrlDecode(msg.msg, null);
 
                 switch (msg.type)
                 {
@@ -48,25 +48,25 @@ namespace TradeInterflow.Handle
                     //买家付款即商家待发货
                     case "trade_TradeBuyerPay":
                         Console.WriteLine("【有赞】买家付款(即商家待发货)");
-                        var payTrade = JSONUtil.JsonToObject<TradeDetailResult>(msgb);
+                        var payTrade = JSONUtil.JsonToObject<TradeDetailResult>(msgBody);
                         TradeStatusUp(msg.id, "WAIT_SELLER_SEND_GOODS", "等待卖家发货", payTrade.full_order_info.order_info.update_time);
                         break;
                     //卖家发货
                     case "trade_TradeSellerShip":
                         Console.WriteLine("【有赞】卖家发货");
-                        var shipMsg = JSONUtil.JsonToObject<TradeStatusUpMsg>(msgb);
+                        var shipMsg = JSONUtil.JsonToObject<TradeStatusUpMsg>(msgBody);
                         TradeStatusUp(msg.id, "WAIT_BUYER_CONFIRM_GOODS", "等待买家确认收货", shipMsg.update_time);
                         break;
                     //交易成功
                     case "trade_TradeSuccess":
                         Console.WriteLine("【有赞】交易成功");
-                        var successMsg = JSONUtil.JsonToObject<TradeStatusUpMsg>(msgb);
+                        var successMsg = JSONUtil.JsonToObject<TradeStatusUpMsg>(msgBody);
                         TradeStatusUp(msg.id, "TRADE_SUCCESS", "交易成功", successMsg.update_time);
                         break;
                     //交易关闭
                     case "trade_TradeClose":
                         Console.WriteLine("【有赞】交易关闭");
-                        TradeClose(msgb);
+                        TradeClose(msgBody);
                         break;
                     default:
                         break;
@@ -87,8 +87,7 @@ namespace TradeInterflow.Handle
             try
             {
                 var closeMsg = JSONUtil.JsonToObject<TradeColseMsg>(message);
-                var flag = TradeUpdate(closeMsg.tid);
-                if (flag)
+                if (TradeUpdate(closeMsg.tid))
                 {
                     var us = new YzTradeinfo()
                     {
@@ -153,8 +152,7 @@ namespace TradeInterflow.Handle
         /// <param name="upDateTime"></param>
         public static void TradeStatusUp(string tid, string status, string statusStr, DateTime upDateTime)
         {
-            var flag = TradeUpdate(tid);
-            if (flag)
+            if (TradeUpdate(tid))
             {
                 var us = new YzTradeinfo()
                 {
@@ -180,8 +178,7 @@ namespace TradeInterflow.Handle
         /// <returns></returns>
         private static bool TradeUpdate(string tid)
         {
-            var exist = new YzTradeinfoDAL().IsExist(t => t.Tid == tid);
-            if (exist)
+            if (new YzTradeinfoDAL().IsExist(t => t.Tid == tid))
             {
                 return true;
             }
@@ -242,7 +239,6 @@ namespace TradeInterflow.Handle
             List<YzOrderinfo> oidList = new List<YzOrderinfo>();
             foreach (var item in td.full_order_info.orders)
             {
-                decimal aliPay = ExtendUtil.IsNullOrEmpty(item.payment) ? decimal.Zero : decimal.Parse(item.payment);
                 YzOrderinfo oidInfo = new YzOrderinfo()
                 {
                     Oid = item.oid,
