@@ -350,17 +350,17 @@ namespace TradeInterflow.Handle
                 aliTradeinfo = new AliTradeinfo()
                 {
                     Tid = tradeDetail.baseInfo.id.ToString(),
-                    PayTime = TimeSpanChange(tradeDetail.baseInfo.payTime),
-                    AllDeliveredTime = TimeSpanChange(tradeDetail.baseInfo.allDeliveredTime),
+                    PayTime = ParseTime(tradeDetail.baseInfo.payTime),
+                    AllDeliveredTime = ParseTime(tradeDetail.baseInfo.allDeliveredTime),
                     Discount = tradeDetail.baseInfo.discount / 100m,
                     AlipayTradeId = tradeDetail.baseInfo.alipayTradeId,
                     SumProductPayment = tradeDetail.baseInfo.sumProductPayment,
                     BuyerFeedback = tradeDetail.baseInfo.buyerFeedback,
                     BuyerLoginId = tradeDetail.baseInfo.buyerLoginId,
-                    ModifyTime = TimeSpanChange(tradeDetail.baseInfo.modifyTime),
+                    ModifyTime = ParseTime(tradeDetail.baseInfo.modifyTime),
                     CloseReason = tradeDetail.baseInfo.closeReason,
                     SellerAlipayId = tradeDetail.baseInfo.sellerAlipayId,
-                    CompleteTime = TimeSpanChange(tradeDetail.baseInfo.completeTime),
+                    CompleteTime = ParseTime(tradeDetail.baseInfo.completeTime),
                     SellerLoginid = tradeDetail.baseInfo.sellerLoginId,
                     BuyerId = tradeDetail.baseInfo.buyerID,
                     CloseOperateType = tradeDetail.baseInfo.closeReason,
@@ -376,9 +376,9 @@ namespace TradeInterflow.Handle
                     RefundStatus = tradeDetail.baseInfo.refundStatus,
                     Remark = tradeDetail.baseInfo.remark,
                     CloseRemark = tradeDetail.baseInfo.closeRemark,
-                    ReceivingTime = TimeSpanChange(tradeDetail.baseInfo.receivingTime),
+                    ReceivingTime = ParseTime(tradeDetail.baseInfo.receivingTime),
                     SellerUserid = tradeDetail.baseInfo.sellerUserId.ToString(),
-                    CreateTime = TimeSpanChange(tradeDetail.baseInfo.createTime),
+                    CreateTime = ParseTime(tradeDetail.baseInfo.createTime),
                     RefundId = tradeDetail.baseInfo.refundId,
                     Province = tradeDetail.nativeLogistics.province,
                     City = tradeDetail.nativeLogistics.city,
@@ -414,9 +414,9 @@ namespace TradeInterflow.Handle
                         RefundStatus = item.refundStatus,
                         CloseReason = item.closeReason,
                         LogisticsStatus = (int?)item.logisticsStatus,
-                        GmtCreate = TimeSpanChange(item.gmtCreate),
-                        GmtModified = TimeSpanChange(item.gmtModified),
-                        GmtCompleted = TimeSpanChange(item.gmtCompleted),
+                        GmtCreate = ParseTime(item.gmtCreate),
+                        GmtModified = ParseTime(item.gmtModified),
+                        GmtCompleted = ParseTime(item.gmtCompleted),
                         RefundId = item.refundId,
                         RefundIdForas = item.refundIdForAs,
                     };
@@ -479,13 +479,12 @@ namespace TradeInterflow.Handle
         /// <summary>
         /// 时间转换
         /// </summary>
-        /// <param name="timset"></param>
+        /// <param name="time"></param>
         /// <returns></returns>
-        private static DateTime? TimeSpanChange(string timset)
+        private static DateTime? ParseTime(string time)
         {
-            if (ExtendUtil.IsNullOrEmpty(timset)) { return null; }
-            var toDate = "yyyyMMddHHmmssfffzzz";
-            return DateTime.ParseExact(timset, toDate, System.Globalization.CultureInfo.InvariantCulture,
+            if (ExtendUtil.IsNullOrEmpty(time)) { return null; }
+            return DateTime.ParseExact(time, "yyyyMMddHHmmssfffzzz", System.Globalization.CultureInfo.InvariantCulture,
                      System.Globalization.DateTimeStyles.None);
         }
 
