@@ -18,11 +18,11 @@ namespace TradeInterflow.Handle
         public static TopTokenInfo _topToken = new TopTokenInfo();
         public static string GetAliToken()
         {
-            if (ExtendUtil.IsNull(_topToken) || ExtendUtil.IsNullOrEmpty(_topToken.aliToken) || _topToken.aliExpreTime <= DateTime.Now)
+            if (ExtendUtil.IsNull(_topToken) || ExtendUtil.IsNullOrEmpty(_topToken.aliToken) || _topToken.aliExpireTime <= DateTime.Now)
             {
                 Appset token = new AppsetDAL().ListGet(t => t.Id != null)[0];
                 _topToken.aliToken = token.AlibabaToken;
-                _topToken.aliExpreTime = DateTime.Now.AddHours(2);
+                _topToken.aliExpireTime = DateTime.Now.AddHours(2);
                 return token.AlibabaToken;
             }
 
@@ -31,11 +31,11 @@ namespace TradeInterflow.Handle
 
         public static string GetYzToken()
         {
-            if (ExtendUtil.IsNull(_topToken) || ExtendUtil.IsNullOrEmpty(_topToken.yzToken) || _topToken.yzExpreTime <= DateTime.Now)
+            if (ExtendUtil.IsNull(_topToken) || ExtendUtil.IsNullOrEmpty(_topToken.yzToken) || _topToken.yzExpireTime <= DateTime.Now)
             {
                 Appset token = new AppsetDAL().ListGet(t => t.Id != null)[0];
                 _topToken.yzToken = token.YzToken;
-                _topToken.yzExpreTime = DateTime.Now.AddHours(1);
+                _topToken.yzExpireTime = DateTime.Now.AddHours(1);
                 return token.YzToken;
             }
 
@@ -44,9 +44,9 @@ namespace TradeInterflow.Handle
         public class TopTokenInfo
         {
             public string aliToken { get; set; }
-            public DateTime aliExpreTime { get; set; }
+            public DateTime aliExpireTime { get; set; }
             public string yzToken { get; set; }
-            public DateTime yzExpreTime { get; set; }
+            public DateTime yzExpireTime { get; set; }
 
 
         }
