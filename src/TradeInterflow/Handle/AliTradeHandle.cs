@@ -32,7 +32,7 @@ namespace TradeInterflow.Handle
                         break;
                     case "ORDER_BATCH_PAY":
                         Console.WriteLine("1688订单批量支付状态同步消息");
-                        BathPayMsg(aliMessage.data.ToString());
+                        BatchPayMsg(aliMessage.data.ToString());
                         break;
                     case "ORDER_BUYER_VIEW_ORDER_PAY":
                         Console.WriteLine("1688交易付款（买家视角）");
@@ -183,7 +183,7 @@ namespace TradeInterflow.Handle
         {
             try
             {
-                OrderSaleCnacleMsg orderCancel = JSONUtil.JsonToObject<OrderSaleCnacleMsg>(message);
+                OrderSaleCancelMsg orderCancel = JSONUtil.JsonToObject<OrderSaleCancelMsg>(message);
                 ChangeTradeStatus(orderCancel.orderId, orderCancel.currentStatus, "交易取消");
                 string ytid = GetYzTid(orderCancel.orderId);
                 MessageNotify note = new MessageNotify()
@@ -272,12 +272,12 @@ namespace TradeInterflow.Handle
             }
         }
 
-        private static void BathPayMsg(string message)
+        private static void BatchPayMsg(string message)
         {
             try
             {
-                BathPayMsg bathPayMessage = JSONUtil.JsonToObject<BathPayMsg>(message);
-                foreach (BathPayMsgItem item in bathPayMessage.batchPay)
+                BatchPayMsg batchPayMessage = JSONUtil.JsonToObject<BatchPayMsg>(message);
+                foreach (BatchPayMsgItem item in batchPayMessage.batchPay)
                 {
                 }
             }

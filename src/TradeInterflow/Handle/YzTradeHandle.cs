@@ -86,7 +86,7 @@ namespace TradeInterflow.Handle
         {
             try
             {
-                var closeMsg = JSONUtil.JsonToObject<TradeColseMsg>(message);
+                var closeMsg = JSONUtil.JsonToObject<TradeCloseMsg>(message);
                 if (TradeUpdate(closeMsg.tid))
                 {
                     var us = new YzTradeinfo()

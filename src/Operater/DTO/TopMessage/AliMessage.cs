@@ -26,7 +26,7 @@ namespace Operater.DTO.TopMessage
     {
     }
 
-    public class OrderSaleCnacleMsg : OrderPayMsg
+    public class OrderSaleCancelMsg : OrderPayMsg
     {
     }
 
@@ -39,12 +39,12 @@ namespace Operater.DTO.TopMessage
     {
     }
 
-    public class BathPayMsg
+    public class BatchPayMsg
     {
-        public List<BathPayMsgItem> batchPay { get; set; }
+        public List<BatchPayMsgItem> batchPay { get; set; }
     }
 
-    public class BathPayMsgItem
+    public class BatchPayMsgItem
     {
     }
 

@@ -7,7 +7,7 @@ namespace Operater.DTO.TopMessage
         public DateTime update_time { get; set; }
     }
 
-    public class TradeColseMsg : TradeStatusUpMsg
+    public class TradeCloseMsg : TradeStatusUpMsg
     {
         public string tid { get; set; }
         public int close_type { get; set; }
